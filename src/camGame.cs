@@ -83,9 +83,9 @@ public class camGame : MonoBehaviour {
 	void genTypo(){
 		// A saved board type of 11 or more is reused so the random-mode board survives a reload;
 		// Ocierra resets it to -1 on a win.
-		int nivel = PlayerPrefs.GetInt("typo");
-		if(nivel >= 11){
-			typo = nivel;
+		int guardado = PlayerPrefs.GetInt("typo");
+		if(guardado >= 11){
+			typo = guardado;
 			return;
 		}
 		// Range(0,5) excludes 5, so random mode picks types 11 to 15 and never the 54-card board.
@@ -298,11 +298,11 @@ public class camGame : MonoBehaviour {
 			audios[num].Play();
 		}
 	}
-	public void nex(int tipoSalida, bool wwin){
+	public void nex(int tipoSalida, bool won){
 		this.tipoSalida = tipoSalida;
 		menuBar.GetComponent<Animator>().SetInteger("estado", 1);
 		objetos.GetComponent<Animator>().SetInteger("estado",1);
-		if(wwin) win.GetComponent<Animator>().SetInteger("estado", 2);
+		if(won) win.GetComponent<Animator>().SetInteger("estado", 2);
 		StartCoroutine(sale());
 	}
 	IEnumerator sale(){ //cambia la escena despues de la animacion
@@ -389,9 +389,9 @@ public class camGame : MonoBehaviour {
 			Touch actTouch = Input.GetTouch(0);
 			Vector2 wp = Camera.main.ScreenToWorldPoint(actTouch.position);
 			RaycastHit2D hit = Physics2D.Raycast(wp, Vector2.zero);
-			Collider2D colliderTyped = hit.collider;
-			if(colliderTyped != null){
-				bt = colliderTyped.gameObject;
+			Collider2D col = hit.collider;
+			if(col != null){
+				bt = col.gameObject;
 				if(actTouch.phase == TouchPhase.Began){//clic
 					// Tag "B" marks buttons; any other collider is taken to be a card.
 					if(bt.tag == "B"){
@@ -420,9 +420,9 @@ public class camGame : MonoBehaviour {
 			if(Input.GetMouseButton(0)||Input.GetMouseButtonDown(0)||Input.GetMouseButtonUp(0)){
 				Vector2 wp = Camera.main.ScreenToWorldPoint(Input.mousePosition);
 				RaycastHit2D hit = Physics2D.Raycast(wp, Vector2.zero);
-				Collider2D colliderTyped = hit.collider;
-				if(colliderTyped != null){
-					bt = colliderTyped.gameObject;
+				Collider2D col = hit.collider;
+				if(col != null){
+					bt = col.gameObject;
 					if(Input.GetMouseButtonDown(0)){//inicia info
 						if(bt.tag == "B"){
 							bt.GetComponent<boton>().clic();
