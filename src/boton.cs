@@ -114,13 +114,11 @@ public class boton : MonoBehaviour {
 	}
 	
 	void retMenu(){
-		Animator par = menu.GetComponent<Animator>();
-		par.SetInteger("stado",0);
+		menu.GetComponent<Animator>().SetInteger("stado",0);
 	}
 	void subMenu(int num){
 		tipoGame = num;
-		Animator par = menu.GetComponent<Animator>();
-		par.SetInteger("stado",1);
+		menu.GetComponent<Animator>().SetInteger("stado",1);
 	}
 	void showRecord(){
 	}

@@ -89,8 +89,7 @@ public class camGame : MonoBehaviour {
 			return;
 		}
 		// Range(0,5) excludes 5, so random mode picks types 11 to 15 and never the 54-card board.
-		int piv = Random.Range(0,5);
-		typo = 11 + piv;
+		typo = 11 + Random.Range(0,5);
 		PlayerPrefs.SetInt("typo",typo);
 	}
 	void organiza(){
