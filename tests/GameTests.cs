@@ -1,4 +1,4 @@
-// One test a job of shared/JOBS.md, played through host/'s scenes and taps, then the rules that the
+// One test a job the game offers, played through host/'s scenes and taps, then the rules that the
 // jobs rest on. Pairs are found by the icon each card's material holds.
 using System.Collections.Generic;
 using System.Linq;
